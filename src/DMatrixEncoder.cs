@@ -190,9 +190,8 @@ namespace DMatrixEncode
         public DMatrixEncoder()
         {
             encoder = CreateSymbol_ECC200();
-            // CreateSymbol_ECC200 returns an IntPtr, a value type, so comparing it with null is
-            // never true in this form; a zero handle is represented by IntPtr.Zero.
-            if (encoder == null)
+            // CreateSymbol_ECC200 returns a zero handle, IntPtr.Zero, when it fails.
+            if (encoder == IntPtr.Zero)
                 throw new Exception("Failed CreateSymbol_ECC200!");
         }
 
