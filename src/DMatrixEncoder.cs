@@ -272,11 +272,11 @@ namespace DMatrixEncode
             }
             else
             {
-                // An empty string still turns signing on, with a zero-length byte array.
-                var data = Encoding.UTF8.GetBytes(productID);
+                // An empty string still turns signing on, with an empty, zero-terminated ID.
+                var data = Encoding.UTF8.GetBytes(productID + "\0");
                 // The byte array is pinned only for the duration of the call, so the library must
-                // not keep the pointer after it returns. The bytes carry no terminating zero and
-                // no length is passed.
+                // not keep the pointer after it returns. No length is passed, so the bytes end
+                // with a terminating zero.
                 fixed(byte *dataBuf = data)
                     lastError = SetSignProduct_ECC200(encoder, true, dataBuf);
             }
