@@ -47,7 +47,7 @@ namespace DMatrixEncode
 
     /// <summary>
     /// Values are positional from -1 and must match both the native library and the
-    /// dimentions_ess200 table below.
+    /// dimensions_ecc200 table below.
     /// </summary>
     public enum T_DIMENSION
     {
@@ -154,7 +154,7 @@ namespace DMatrixEncode
         /// stored first, so entry pairs read as height, width, e.g. 8 then 18 for dim_18_8. Adding
         /// or reordering enum members requires the same change here.
         /// </summary>
-        private readonly static int[] dimentions_ess200 = {
+        private readonly static int[] dimensions_ecc200 = {
             10, 10,
             12, 12,
             14, 14,
@@ -241,10 +241,10 @@ namespace DMatrixEncode
             // indexes its pair; the square sizes come first in enum order, then the rectangular
             // ones. For example, dim_26_12 is value 26 and reads entries 52 and 53. dim_auto is -1
             // and would give index -2, so this assumes the library reports a concrete size.
-            res.height = dimentions_ess200[(int)dim * 2];
+            res.height = dimensions_ecc200[(int)dim * 2];
             // The second number of each pair is the width; for dim_48_16 this gives height 16 and
             // width 48.
-            res.width = dimentions_ess200[(int)dim * 2 + 1];
+            res.width = dimensions_ecc200[(int)dim * 2 + 1];
 
             return res;
         }
